@@ -35,9 +35,9 @@ namespace CSharpTalk
             return new WeightUnit(kilograms, "Kilogram");
         }
 
-        public static WeightUnit ToWeight(this int kilograms, string unitType)
+        public static WeightUnit ToWeight(this int amount, string unitType)
         {
-            return new WeightUnit(kilograms, unitType);
+            return new WeightUnit(amount, unitType);
         }
     }
 
