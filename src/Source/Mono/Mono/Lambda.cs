@@ -66,7 +66,7 @@ namespace CsharpTalk.Mono
         {
             var fooParmeter = Expression.Parameter(typeof (IFoo), "foo");
 
-            var lambda1 = ((Expression<Func<IFoo, string>>)((foo) => foo.Ping("google.com"))) ;
+            Expression<Func<IFoo, string>> lambda1 = foo => foo.Ping("google.com");
             
             Expression<Func<IFoo, string>> lambda2 = Expression.Lambda<Func<IFoo, string>>(
                 Expression.Call(fooParmeter, //                                  foo.Ping("host")
